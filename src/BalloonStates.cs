@@ -1,0 +1,7 @@
+public enum BalloonStates
+{
+	GoingUp,
+	GoingDown,
+	Dead,
+	Reviving
+}

@@ -1,0 +1,8 @@
+public enum RewardType
+{
+	VideoAd,
+	SharePhoto,
+	ShareVideo,
+	Rating,
+	Free
+}

@@ -1,0 +1,7 @@
+public enum UIScenes
+{
+	Intro,
+	Gameplay,
+	Continue,
+	Gameover
+}
