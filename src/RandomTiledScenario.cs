@@ -47,7 +47,7 @@ public class RandomTiledScenario : TiledScenario
         if (chunkToRemove.chunkIndex - startSize >= 0)
         {
             ScenarioChunksTypes type = GetNewRandomChunk();
-            ScenarioChunk chunk = InstantiateChunk(type, true);
+            ScenarioChunk chunk = InstantiateChunk(type, false);
 
             // The refilled chunk takes the index startSize below the removed one.
             chunk.chunkIndex = chunkToRemove.chunkIndex - startSize;
