@@ -183,6 +183,14 @@ public class TiledScenario : MonoBehaviour
 
     public void DestroyScenario()
     {
+        // Gives the live chunks back to their pools and forgets them.
+        for (int i = 0; i < aliveChunks.Length; i++)
+        {
+            if (aliveChunks[i] != null)
+                Service<ChunksInstantiator>.Instance.Recycle(aliveChunks[i]);
+
+            aliveChunks[i] = null;
+        }
     }
 
 
