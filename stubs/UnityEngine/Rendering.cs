@@ -33,7 +33,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Keeps the vectors and textures set on it.
+	/// Keeps the vectors and textures set on it; an unset vector reads as zero.
 	/// </summary>
 	public class Material : Object
 	{
@@ -55,7 +55,8 @@ namespace UnityEngine
 
 		public Vector4 GetVector(string name)
 		{
-			return vectors[name];
+			vectors.TryGetValue(name, out Vector4 value);
+			return value;
 		}
 
 		public void SetTexture(string name, Texture value)
