@@ -24,11 +24,6 @@ namespace UnityEngine
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-
-		public override string ToString()
-		{
-			return string.Format("({0}, {1})", x, y);
-		}
 	}
 
 	public struct Vector3
@@ -55,11 +50,6 @@ namespace UnityEngine
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
 		{
 			return a + (b - a) * Mathf.Clamp(t, 0, 1);
-		}
-
-		public override string ToString()
-		{
-			return string.Format("({0}, {1}, {2})", x, y, z);
 		}
 	}
 
@@ -176,7 +166,7 @@ namespace UnityEngine
 	/// </summary>
 	public class AnimationCurve
 	{
-		public Keyframe[] keys;
+		private readonly Keyframe[] keys;
 
 		public WrapMode postWrapMode;
 

@@ -18,7 +18,6 @@ namespace UnityEngine.UI
 	{
 		public enum AspectMode
 		{
-			None,
 			WidthControlsHeight
 		}
 
