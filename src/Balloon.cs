@@ -78,6 +78,8 @@ public class Balloon : Service<Balloon>
 	private EventTrigger.Entry pointerUp;
 
 	private Vector3 endDeadAnimationPosition;
+
+	private Vector3 startPosition;
 	
 	private void Awake()
 	{
@@ -97,6 +99,7 @@ public class Balloon : Service<Balloon>
 		rigidbody2D = GetComponent<Rigidbody2D>();
 
 		speed = new Vector2();
+		startPosition = transform.localPosition;
 	}
 	
 	private void FixedUpdate()
@@ -144,6 +147,8 @@ public class Balloon : Service<Balloon>
 		balloonGraphic.enabled = true;
 		
 		maxPosition = 0;
+		transform.localPosition = startPosition;
+		speed = new Vector2();
 		
 		for(int i = 0; i < bodyParts.Length; i++)
 		{

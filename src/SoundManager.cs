@@ -26,15 +26,14 @@ public class SoundManager : Service<SoundManager>
     
     public void PlayMenuMusic(bool crossFade = true)
     {
-        // Returns early if the music is already playing, so the fade is not restarted.
-        if(menuMusicSource.isPlaying)
+        // Returns early if the music already plays alone, so its fade is not restarted. While a
+        // cross-fade runs both tracks play, so a call then fades to this track again.
+        if(menuMusicSource.isPlaying && !gameMusicSource.isPlaying)
             return;
 
         if (crossFade)
         {
-            // StopCoroutine with a name only stops coroutines started by that name; this one is
-            // started from an IEnumerator.
-            StopCoroutine("CrossFade");
+            StopAllCoroutines();
             StartCoroutine(CrossFade(gameMusicSource, menuMusicSource, targetGameVolume, targetMenuVolume));
         }
         else
@@ -46,12 +45,12 @@ public class SoundManager : Service<SoundManager>
 
     public void PlayGameMusic(bool crossFade = true)
     {
-        if (gameMusicSource.isPlaying)
+        if (gameMusicSource.isPlaying && !menuMusicSource.isPlaying)
             return;
 
         if (crossFade)
         {
-            StopCoroutine("CrossFade");
+            StopAllCoroutines();
             StartCoroutine(CrossFade(menuMusicSource, gameMusicSource, targetMenuVolume, targetGameVolume));
         }
         else

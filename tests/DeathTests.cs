@@ -80,6 +80,13 @@ public class DeathTests
 		Assert.Contains("state=PreGame scene=Gameover balloon=GoingDown", scene.Status());
 		Assert.Contains(string.Format("score=0 best={0} coins={1}", score, coins), scene.Status());
 		Assert.All(scene.Scenarios, scenario => Assert.Equal(new[] { 0, 1, 2 }, Play.Chunks(scenario).Select(chunk => chunk.chunkIndex)));
+		Assert.InRange(Service<Balloon>.Instance.rectTransform.anchoredPosition.y, -20, 20);
+
+		scene.Execute("scene Gameplay");
+		scene.Execute("up");
+		Assert.Contains("score=3 ", scene.Execute("wait 40"));
+		Assert.True(Source("gameMusicSource").isPlaying);
+		Assert.False(Source("menuMusicSource").isPlaying);
 
 		Assert.Contains(string.Format("score=0 best={0} coins={1}", score, coins), Scene.Build().Execute("wait 1"));
 	}

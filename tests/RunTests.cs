@@ -14,8 +14,6 @@ public class RunTests
 	public void ARunClimbsScoresAndFallsBackWithTheSceneryFollowing()
 	{
 		Scene scene = Play.Start();
-		scene.Execute("wait 60");
-
 		string output = Play.Output(() => scene.Execute("scene Gameplay"));
 		Assert.Contains("[recording] started", output);
 		Assert.Contains("[plays] ", output);

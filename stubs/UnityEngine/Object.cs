@@ -214,9 +214,9 @@ namespace UnityEngine
 			Engine.Step(new Engine.Routine { owner = this, body = routine });
 		}
 
-		public void StopCoroutine(string methodName)
+		public void StopAllCoroutines()
 		{
-			// Only coroutines started by name stop; this stand-in starts none by name.
+			Engine.routines.RemoveAll(routine => routine.owner == this);
 		}
 
 		public void Invoke(string methodName, float time)
