@@ -104,7 +104,7 @@ public class GameManager : Service<GameManager>
 		// Listeners are told after the enter hook has run. OnEndGame switches to PreGame inside
 		// its own call, so listeners then see PreGame before EndGame.
 		if(OnGameStateChanged != null)
-			OnGameStateChanged(currentState);
+			OnGameStateChanged(newState);
 	}
 	
 	private void OnPreGame()
@@ -220,8 +220,9 @@ public class GameManager : Service<GameManager>
 
 		Vector3 pos = Camera.main.WorldToScreenPoint(Service<Balloon>.Instance.transform.position);
 
-		// The window's lower edge sits 0.6 of a side below the balloon and does not go below 0.
-		float yPosition = Mathf.Clamp(pos.y - texture.height*0.6f,0,Screen.height);
+		// The window's lower edge sits 0.6 of a side below the balloon, kept so the window stays on
+		// the screen.
+		float yPosition = Mathf.Clamp(pos.y - texture.height*0.6f,0,Screen.height - screenSize);
 		
 		if(Screen.width > Screen.height)
 		{

@@ -20,10 +20,10 @@ public class PlayerSkinData : CollectableData
 	{
 		UnityEngine.Object[] sprites = Resources.LoadAll("PlayerSkins/" + OwnedItem.ToString() + "/player");
 		
-		balloonSprites = new Sprite[sprites.Length];
+		balloonSprites = new Sprite[Math.Max(sprites.Length - 1, 0)];
 		
-		// Index 0 of the loaded assets is skipped and each later sprite shifts down one slot, so
-		// the last slot of balloonSprites stays null.
+		// Index 0 of the loaded assets is the sheet's texture, so it is skipped and each sprite
+		// shifts down one slot.
 		for(int i = 1; i < sprites.Length; i++)
 		{
 			balloonSprites[i - 1] = sprites[i] as Sprite;

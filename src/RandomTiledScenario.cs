@@ -32,9 +32,8 @@ public class RandomTiledScenario : TiledScenario
         ScenarioChunksTypes type = GetNewRandomChunk();
         ScenarioChunk chunk = InstantiateChunk(type, true);
 
-        // chunksCount only grows, so each chunk added on top gets a higher index than any before
-        // it.
-        chunk.chunkIndex = chunksCount;
+        // The new top chunk takes the index startSize above the removed one.
+        chunk.chunkIndex = chunkToRemove.chunkIndex + startSize;
         chunksCount++;
     }
 

@@ -73,7 +73,10 @@ public class DeathTests
 		int score = Service<ScoreManager>.Instance.currentScore, coins = Service<CoinsManager>.Instance.coinsAmount;
 		Assert.Contains("state=Continue scene=Gameplay", scene.Execute("wait 59"));
 
+		string told = "";
+		Service<GameManager>.Instance.OnGameStateChanged += state => told += state + " ";
 		string output = Play.Output(() => scene.Execute("wait 1"));
+		Assert.Equal("PreGame EndGame ", told);
 		Assert.Contains(string.Format("[analytics] Gameplay GameScore={0} GameSkin=Bloomy GameContinue=True SoundOn=True UpdatedHighscore=True GameHighscore={0} LastChunk=Chunk2 GameCoins={1}", score, coins), output);
 		Assert.Contains("[leaderboard] Leader best=" + score, output);
 		Assert.Contains("[recording] stopped", output);

@@ -80,6 +80,11 @@ public class RunTests
 			Assert.Equal(new[] { 0f, 1280f, 2560f }, Play.Chunks(scenario).Select(chunk => chunk.rectTransform.anchoredPosition.y));
 			Assert.Equal(new[] { 0, 1, 2 }, Play.Chunks(scenario).Select(chunk => chunk.chunkIndex));
 
+			// Climbing again numbers on from the removed chunk.
+			scenario.CreateChunkOnTop(Play.Chunks(scenario)[0]);
+			Assert.Equal(new[] { 1, 2, 3 }, Play.Chunks(scenario).Select(chunk => chunk.chunkIndex));
+			scenario.CreateChunkOnBottom(Play.Chunks(scenario)[2]);
+
 			// The start chunks are never recycled from below.
 			scenario.CreateChunkOnBottom(Play.Chunks(scenario)[2]);
 			Assert.Equal(3, Play.Chunks(scenario).Length);
