@@ -236,7 +236,7 @@ public class Database : Service<Database>
         // Load moregames once the service is ready
         StartCoroutine(getMoregames());
 
-        // Subscribed in Awake and never removed in the shown code, so the handler stays registered
+        // Subscribed in Awake and never removed, so the handler stays registered
         // for as long as the delegate holds it.
         INTRASERVICE.DelegatePurchase += onPurchased;
     }
