@@ -38,12 +38,12 @@ public class LevelMovement : Service<LevelMovement>
 		normalizedInterpolated += (Service<Balloon>.Instance.normalizedSpeed - normalizedInterpolated) * normalizationSpeed * Time.deltaTime;
 
 		// Half the screen height in canvas units, assuming the scaler matches on reference width.
-		float halfScreeSize = Service<Hub>.Instance.canvasScaler.referenceResolution.x/Screen.width*Screen.height/2;
+		float halfScreenSize = Service<Hub>.Instance.canvasScaler.referenceResolution.x/Screen.width*Screen.height/2;
 
 		// The level moves opposite to the balloon, and faster climbing shifts the view to show
 		// more of what is above.
 		float destY = -Service<Balloon>.Instance.rectTransform.anchoredPosition.y
-			+ (halfScreeSize
+			+ (halfScreenSize
 			- distanceFromCenter*normalizedInterpolated);
 
 		anchoredPosition.y += (destY - anchoredPosition.y) * followSpeed * Time.deltaTime;

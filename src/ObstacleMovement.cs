@@ -90,12 +90,12 @@ public class ObstacleMovement : MonoBehaviour
 
         // Fractional part of the timer, its position within one curve cycle: a timer of 3.4 gives
         // 0.4.
-        float xF = horizontalTimer;
-        xF -= (int)horizontalTimer;
+        float timerFraction = horizontalTimer;
+        timerFraction -= (int)horizontalTimer;
 
         if (audioSource != null)
         {
-            if (xF >= audioCurveTimer)
+            if (timerFraction >= audioCurveTimer)
             {
                 if (!playedAudio)
                 {

@@ -68,14 +68,14 @@ public class ScenarioChunk : MonoBehaviour
 
     private void Update()
     {
-        float currectPosition = rectTransform.anchoredPosition.y;
+        float currentPosition = rectTransform.anchoredPosition.y;
 
         // Adds the scenario's offset so the chunk's position is compared in the same space as the
         // balloon.
         if (parentRect != null)
-            currectPosition += parentRect.anchoredPosition.y;
+            currentPosition += parentRect.anchoredPosition.y;
         
-        float balloonDifference = currectPosition - Service<Balloon>.Instance.rectTransform.anchoredPosition.y;
+        float balloonDifference = currentPosition - Service<Balloon>.Instance.rectTransform.anchoredPosition.y;
 
         // A chunk more than half the current total height below the balloon is swapped for a new
         // one on top; above it, for one below.
